@@ -3,7 +3,6 @@ using System.Linq;
 using System.IO;
 using System.Runtime.InteropServices;
 using Xceed.Compression.Formats;
-using Xceed.Utils.LicenseChecking;
 
 namespace NCompress.NLzma
 {
@@ -868,14 +867,14 @@ namespace Xceed.Compression.Formats
             if( buffer == null )
                 throw new ArgumentNullException( "buffer" );
             if( offset < 0 )
-                Xceed.Utils.Exceptions.ExceptionThrower.ThrowArgumentOutOfRangeException( "offset", offset, "The offset parameter cannot be less than zero." );
+                Xceed.Utils.Exceptions.ExceptionHelper.ThrowArgumentOutOfRangeException( "offset", offset, "The offset parameter cannot be less than zero." );
             if( count < 0 )
-                Xceed.Utils.Exceptions.ExceptionThrower.ThrowArgumentOutOfRangeException( "count", count, "The count parameter cannot be less than zero." );
+                Xceed.Utils.Exceptions.ExceptionHelper.ThrowArgumentOutOfRangeException( "count", count, "The count parameter cannot be less than zero." );
             // Written as count > Length - offset rather than offset + count > Length, so large
             // values cannot overflow int. For example, Length 10 with offset 4 allows a count of
             // up to 6.
             if( count > buffer.Length - offset )
-                Xceed.Utils.Exceptions.ExceptionThrower.ThrowArgumentOutOfRangeException( "count", count, "The count parameter exceeds the buffer's remaining length after offset." );
+                Xceed.Utils.Exceptions.ExceptionHelper.ThrowArgumentOutOfRangeException( "count", count, "The count parameter exceeds the buffer's remaining length after offset." );
 
             MemoryStream outStream = new MemoryStream();
             using( BZip2CompressedStream bzip2 = new BZip2CompressedStream( outStream ) )
@@ -917,13 +916,13 @@ namespace Xceed.Compression.Formats
             if( buffer == null )
                 throw new ArgumentNullException( "buffer" );
             if( offset < 0 )
-                Xceed.Utils.Exceptions.ExceptionThrower.ThrowArgumentOutOfRangeException( "offset", offset, "The offset parameter cannot be less than zero." );
+                Xceed.Utils.Exceptions.ExceptionHelper.ThrowArgumentOutOfRangeException( "offset", offset, "The offset parameter cannot be less than zero." );
             if( count < 0 )
-                Xceed.Utils.Exceptions.ExceptionThrower.ThrowArgumentOutOfRangeException( "count", count, "The count parameter cannot be less than zero." );
+                Xceed.Utils.Exceptions.ExceptionHelper.ThrowArgumentOutOfRangeException( "count", count, "The count parameter cannot be less than zero." );
             // This is the same overflow-safe range check as in Compress. The MemoryStream below
             // reads only the bytes from offset to offset + count.
             if( count > buffer.Length - offset )
-                Xceed.Utils.Exceptions.ExceptionThrower.ThrowArgumentOutOfRangeException( "count", count, "The count parameter exceeds the buffer's remaining length after offset." );
+                Xceed.Utils.Exceptions.ExceptionHelper.ThrowArgumentOutOfRangeException( "count", count, "The count parameter exceeds the buffer's remaining length after offset." );
 
             // Starts empty so a value is always returned. It is replaced by the decompressed bytes
             // once the read loop finishes.
