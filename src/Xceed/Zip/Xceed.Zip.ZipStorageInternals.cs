@@ -3,9 +3,6 @@ using System.Text;
 using System.Windows.Forms;
 
 using System.Resources;
-using Xceed.Utils.Winforms.WizardEngine;
-using Xceed.File.Properties;
-using Xceed.FileSystem;
 
 using Xceed.Compression;
 using Xceed.Compression.Formats;
@@ -13,8 +10,6 @@ using Xceed.Utils.Collections;
 
 using Xceed.Utils.Exceptions;
 using Xceed.Utils;
-using Xceed.Utils.File;
-using Xceed.Storage;
 using Xceed.Utils.Storage;
 
 namespace Xceed.Zip
