@@ -12,9 +12,9 @@ namespace Infragistics.Win
         private Resources() { }
 
         /// <summary>
-        /// Not stored here; each read asks ResourceCustomizerHolder.
+        /// Not stored here; each read asks ResourceLoader.
         /// </summary>
-        public static global::Infragistics.Shared.ResourceCustomizer Customizer { get { return ResourceCustomizerHolder.Customizer; } }
+        public static global::Infragistics.Shared.ResourceCustomizer Customizer { get { return global::Infragistics.Shared.ResourceLoader.Customizer; } }
     
         /// <summary>
         /// The args array goes to ResourceLoader unchanged; the overload below calls it without

@@ -94,7 +94,7 @@ namespace Infragistics.Win.Misc
 				{
 					// Any attempt to hide the root raises a general Exception, so callers that
 					// toggle visibility over all locations must skip the root or catch this.
-					throw new Exception(SR.GetString("UltraNavigationBarLocation_Exception_CannotHideRootLocation"));
+					throw new Exception(ResourceLoader.GetString("UltraNavigationBarLocation_Exception_CannotHideRootLocation"));
 				}
 			}
 		}

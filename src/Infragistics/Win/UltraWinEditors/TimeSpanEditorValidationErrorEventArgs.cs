@@ -87,7 +87,7 @@ namespace Infragistics.Win.UltraWinEditors
 				// resource string, so assigning String.Empty restores the default rather than
 				// showing a blank caption.
 				return string.IsNullOrEmpty(this.messageBoxTitle) ?
-					Utilities.GetString("TimeSpanEditorValidationErrorEventArgs_MessageBoxTitle") :
+					ResourceLoader.GetString("TimeSpanEditorValidationErrorEventArgs_MessageBoxTitle") :
 					this.messageBoxTitle; 
 			}
 			set { this.messageBoxTitle = value; }

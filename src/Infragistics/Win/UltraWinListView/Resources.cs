@@ -10,27 +10,26 @@ namespace Infragistics.Win.UltraWinListView
 		{
 		}
 		/// <summary>
-		/// Read from ListViewResourceStore, unlike the lookups below, which use
-		/// SharedResourceStore.
+		/// Read from ResourceLoader, like the lookups below.
 		/// </summary>
 		public static ResourceCustomizer Customizer
 		{
 			get
 			{
-				return ListViewResourceStore.Customizer;
+				return ResourceLoader.Customizer;
 			}
 		}
 		public static string GetString(string name, params object[] args)
 		{
-			return Infragistics.Shared.SharedResourceStore.GetString(name, args);
+			return Infragistics.Shared.ResourceLoader.GetString(name, args);
 		}
 		public static string GetString(string name)
 		{
-			return Infragistics.Shared.SharedResourceStore.GetString(name);
+			return Infragistics.Shared.ResourceLoader.GetString(name);
 		}
 		public static object GetObject(string name)
 		{
-			return Infragistics.Shared.SharedResourceStore.GetObject(name);
+			return Infragistics.Shared.ResourceLoader.GetObject(name);
 		}
 	}
 }

@@ -51,7 +51,7 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 			set
 			{
 				// As in the base class, the character cannot be assigned.
-				throw new ArgumentException(SR.GetString("LE_ArgumentException_48"));
+				throw new ArgumentException(ResourceLoader.GetString("LE_ArgumentException_48"));
 			}
 		}
 

@@ -87,7 +87,7 @@ namespace Infragistics.Win.UltraWinMaskedEdit
             {
                 // The setter always throws, so the character can only be set through a constructor
                 // or through InternalCopy.
-                throw new ArgumentException(SR.GetString("LE_ArgumentException_48"));
+                throw new ArgumentException(ResourceLoader.GetString("LE_ArgumentException_48"));
             }
         }
 

@@ -25,9 +25,9 @@ namespace Infragistics.Win.UltraWinStatusBar
         /// </summary>
         public static ResourceCustomizer Customizer
         {
-            // No value is stored in this class; each read returns whatever ResourcesHelper holds
+            // No value is stored in this class; each read returns whatever ResourceLoader holds
             // at that moment.
-            get { return ResourcesHelper.Customizer; }
+            get { return ResourceLoader.Customizer; }
         }
 
         #endregion // Properties
@@ -44,7 +44,7 @@ namespace Infragistics.Win.UltraWinStatusBar
         {
             // Called with no extra arguments, params supplies an empty array; an explicit null is
             // passed on unchanged.
-            return SharedResourcesHelper.GetString(name, args);
+            return ResourceLoader.GetString(name, args);
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace Infragistics.Win.UltraWinStatusBar
         {
             // A call with only a name binds to this overload rather than the params form, because
             // C# prefers a method that applies without expanding params.
-            return SharedResourcesHelper.GetString(name);
+            return ResourceLoader.GetString(name);
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace Infragistics.Win.UltraWinStatusBar
         public static object GetObject(string name)
         {
             // The result is untyped, so callers must cast it to the resource type they expect.
-            return SharedResourcesHelper.GetObject(name);
+            return ResourceLoader.GetObject(name);
         }
 
         #endregion // Methods

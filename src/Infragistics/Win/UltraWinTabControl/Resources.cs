@@ -14,25 +14,24 @@ namespace Infragistics.Win.UltraWinTabControl
 		{
 			get
 			{
-				return Infragistics.Win.UltraWinTabControl.TabControlResourceHolder.Customizer;
+				return Infragistics.Shared.ResourceLoader.Customizer;
 			}
 		}
 
 		public static string GetString(string name, params object[] args)
 		{
-			// Strings and objects come from SharedResourceHolder, whereas Customizer above comes
-			// from TabControlResourceHolder.
-			return Infragistics.Shared.SharedResourceHolder.GetString(name, args);
+			// Strings and objects come from ResourceLoader, as Customizer above does.
+			return Infragistics.Shared.ResourceLoader.GetString(name, args);
 		}
 		
 		public static string GetString(string name)
 		{
-			return Infragistics.Shared.SharedResourceHolder.GetString(name);
+			return Infragistics.Shared.ResourceLoader.GetString(name);
 		}
 		
 		public static object GetObject(string name)
 		{
-			return Infragistics.Shared.SharedResourceHolder.GetObject(name);
+			return Infragistics.Shared.ResourceLoader.GetObject(name);
 		}
 	}
 }

@@ -33,8 +33,7 @@ namespace Infragistics.Win.UltraWinToolbars
         { 
             get 
             {  
-                // The customizer comes from ResourceLoader, while the lookups below go through
-                // SharedResourceLoader.
+                // The customizer and the lookups below both come from ResourceLoader.
                 return ResourceLoader.Customizer;
             }
         }
@@ -46,7 +45,7 @@ namespace Infragistics.Win.UltraWinToolbars
         /// <param name="args">Format arguments.</param>
 		public static string GetString(string name, params object[] args)
         { 
-            return Infragistics.Shared.SharedResourceLoader.GetString(name, args);
+            return Infragistics.Shared.ResourceLoader.GetString(name, args);
         }
 
         /// <summary>
@@ -57,7 +56,7 @@ namespace Infragistics.Win.UltraWinToolbars
         {
             // C# overload resolution prefers this overload over the params one when only a key is
             // passed, so keyless-argument calls always land here.
-            return Infragistics.Shared.SharedResourceLoader.GetString(name);
+            return Infragistics.Shared.ResourceLoader.GetString(name);
         }
 
         /// <summary>
@@ -66,7 +65,7 @@ namespace Infragistics.Win.UltraWinToolbars
         /// <param name="name">The resource key name.</param>
         public static object GetObject(string name)
         {
-            return Infragistics.Shared.SharedResourceLoader.GetObject(name);
+            return Infragistics.Shared.ResourceLoader.GetObject(name);
         }
 	}
 }
