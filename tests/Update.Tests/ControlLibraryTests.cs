@@ -49,8 +49,14 @@ namespace Update.Tests
             Assert.Equal("Clear all", typeof(ClearFloatingElements).GetField("All").GetCustomAttribute<DescriptionAttribute>().Description);
         }
 
+        private class ChildLocation : UltraNavigationBarLocation
+        {
+            public override bool IsSelected { get { return false; } }
+            internal override UltraNavigationBar GetNavigationBar() { return null; }
+        }
+
         [Fact]
-        public void RootLocationCannotBeHiddenAndStaysSelected()
+        public void RootLocationCannotBeHiddenAndIsSelectedWhileTheBarIsAtIt()
         {
             using (UltraNavigationBar bar = new UltraNavigationBar())
             {
@@ -61,6 +67,8 @@ namespace Update.Tests
                 Assert.Equal("The root location cannot be hidden.", ex.Message);
                 Assert.True(root.Visible);
                 Assert.True(root.IsSelected);
+                bar.SelectedLocation = new ChildLocation();
+                Assert.False(root.IsSelected);
                 Assert.Equal("Root", root.Key);
                 Assert.Same(bar, root.GetNavigationBar());
             }

@@ -8,15 +8,26 @@ namespace Infragistics.Win.Misc
 	public class UltraNavigationBar : Control
 	{
 		private UltraNavigationBarRootLocation rootLocation;
+		private UltraNavigationBarLocation selectedLocation;
 
 		public UltraNavigationBar()
 		{
 			this.rootLocation = new UltraNavigationBarRootLocation(this);
+			this.selectedLocation = this.rootLocation;
 		}
 
 		public UltraNavigationBarRootLocation RootLocation
 		{
 			get { return this.rootLocation; }
+		}
+
+		/// <summary>
+		/// The location the bar has navigated to; a new bar starts at its root location.
+		/// </summary>
+		public UltraNavigationBarLocation SelectedLocation
+		{
+			get { return this.selectedLocation; }
+			set { this.selectedLocation = value; }
 		}
 	}
 }

@@ -69,8 +69,12 @@ namespace Infragistics.Win.Misc
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public override bool IsSelected
 		{
-			// The root always reports itself as selected, whichever location is actually active.
-			get { return true; }
+			// Selected only while the owning bar's selected location is the root itself.
+			get
+			{
+				UltraNavigationBar navigationBar = this.GetNavigationBar();
+				return null != navigationBar && navigationBar.SelectedLocation == this;
+			}
 		}
 
 		#endregion //IsSelected
