@@ -161,13 +161,19 @@ namespace JobManager.Update
             string sArchiveFolder = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, sArchiveFolderDP);
             string[] sFolders  = Directory.GetDirectories(AppDomain.CurrentDomain.BaseDirectory,
                                                           JF_ToolsFile.ParsePath_N(sArchiveFolder) + "*");
-            // The suffix is one more than the number of existing folders the pattern matches. For
-            // example, with version "3.2" and existing "Archiv_V3.2_1" and "Archiv_V3.2_2", the
-            // new folder is "Archiv_V3.2_3".
+            // The suffix is one more than the number of existing folders the pattern matches, raised
+            // past the highest suffix of this name that is left. For example, with version "3.2" and
+            // existing "Archiv_V3.2_1" and "Archiv_V3.2_2", the new folder is "Archiv_V3.2_3"; after
+            // cleanup left "Archiv_V3.2_3" to "Archiv_V3.2_7", it is "Archiv_V3.2_8".
             int i = 1;
             foreach(var s in sFolders)
             {
                 i = i + 1;
+            }
+            foreach (var s in sFolders)
+            {
+                int n;
+                if (s.StartsWith(sArchiveFolder + "_") && int.TryParse(s.Substring(sArchiveFolder.Length + 1), out n) && n >= i) { i = n + 1; }
             }
             sArchiveFolder = sArchiveFolder + "_" + i.ToString();
             // If creation fails, the error is logged and the update is flagged as failed, but the
@@ -435,10 +441,11 @@ namespace JobManager.Update
                         Shared_cls.GetSharedObj().infoSys_obj.PrintInfoLine(ref sLog);
                         List<string> sSortedDirs = new List<string>();
                         sSortedDirs.AddRange(sDirs);
-                        sSortedDirs.Sort();
-                        // Deletes every entry except the last five in string sort order. For
-                        // example, with 8 matching folders i runs 0 to 2, so three are removed and
-                        // five remain.
+                        // String sort order, but within one version the suffix counts as a number:
+                        // "Archiv_V3.2_9" comes before "Archiv_V3.2_10".
+                        sSortedDirs.Sort((a, b) => a.Length != b.Length && a.Remove(a.LastIndexOf('_')) == b.Remove(b.LastIndexOf('_')) ? a.Length.CompareTo(b.Length) : string.Compare(a, b));
+                        // Deletes every entry except the last five in that order. For example, with
+                        // 8 matching folders i runs 0 to 2, so three are removed and five remain.
                         for (int i = 0; i <= (sSortedDirs.Count - 6); i++)
                         {
                             try
