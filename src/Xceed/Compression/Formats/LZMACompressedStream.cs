@@ -123,7 +123,7 @@ namespace Xceed.Compression.Formats
       int numBytesRead = Read( stream, header, 0, 5 );
 
       // Zero bytes means an empty stream, which is returned unwrapped so reads yield nothing. One
-      // to four bytes means a truncated header and throws.
+      // to four bytes, or a size field cut short after them, means a truncated header and throws.
       if( numBytesRead > 0 )
       {
         if( numBytesRead < 5 )
@@ -137,6 +137,9 @@ namespace Xceed.Compression.Formats
         managedDecompressor.SetLZMAProperties( header );
 
         numBytesRead = Read( stream, header, 5, 8 );
+        if( numBytesRead < 8 )
+          throw new IOException( "There is not enough data in the stream to read a proper LZMA header." );
+
         // Streams produced by WriteHeader always store -1 here.
         managedDecompressor.UncompressedSize = BitConverter.ToInt64( header, 5 );
 
