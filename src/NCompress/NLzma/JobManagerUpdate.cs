@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.IO;
-using System.Runtime.InteropServices;
 using Xceed.Compression.Formats;
 
 namespace NCompress.NLzma
@@ -19,39 +18,32 @@ namespace NCompress.NLzma
           ulong* inSize, ulong* outSize, ICompressProgressInfo progress)
         {
 
-            CSeqInStreamWrap inWrap = null;
-            CSeqOutStreamWrap outWrap = null;
-            CCompressProgressWrap progressWrap = null;
+            CSeqInStreamWrap inWrap = new CSeqInStreamWrap( inStream );
+            CSeqOutStreamWrap outWrap = new CSeqOutStreamWrap( outStream );
+            CCompressProgressWrap progressWrap = new CCompressProgressWrap( progress );
+
+            // The progress wrapper is passed only when the caller supplied a progress object.
+            // Otherwise the native encoder receives null and reports no progress.
+            int res = Module1.LzmaEnc_Encode( _encoder, outWrap, inWrap,
+              progress != null ? progressWrap : null, g_Alloc, g_BigAlloc );
+
+            // Result codes 8, 9 and 10 mean the read, write or progress callback stopped the
+            // encoder. When the matching wrapper recorded its own error, that error is returned
+            // instead of the generic translated one.
+            if ( res == 8 && inWrap.Res != 0 )
             {
-                inWrap = new CSeqInStreamWrap( inStream );
-                outWrap = new CSeqOutStreamWrap( outStream );
-                progressWrap = new CCompressProgressWrap( progress );
-
-
-                // The progress wrapper is passed only when the caller supplied a progress object.
-                // Otherwise the native encoder receives null and reports no progress.
-                int res = Module1.LzmaEnc_Encode( _encoder, outWrap, inWrap,
-                  progress != null ? progressWrap : null, g_Alloc, g_BigAlloc );
-
-               // Result codes 8, 9 and 10 mean the read, write or progress callback stopped the
-               // encoder. When the matching wrapper recorded its own error, that error is returned
-               // instead of the generic translated one.
-               if ( res == 8 && inWrap.Res != 0 )
-                {
-                    return inWrap.Res;
-                }
-               else if ( res == 9 && outWrap.Res != 0 )
-                {
-                    return outWrap.Res;
-                }
-                else if ( res == 10 && progressWrap.Res != 0 )
-                {
-                   return progressWrap.Res;
-                }
-                // Every other native result is translated to an HRESULT. Zero means success.
-                return Module1.SResToHRESULT(res);
-               
+                return inWrap.Res;
             }
+            else if ( res == 9 && outWrap.Res != 0 )
+            {
+                return outWrap.Res;
+            }
+            else if ( res == 10 && progressWrap.Res != 0 )
+            {
+                return progressWrap.Res;
+            }
+            // Every other native result is translated to an HRESULT. Zero means success.
+            return Module1.SResToHRESULT(res);
         }
         /// <summary>
         /// Constructor for CEncoder. It also instanciate C encoder.
@@ -59,8 +51,6 @@ namespace NCompress.NLzma
         /// <throws>OutOfMemoryException if the encoder object could not be instanciated.</throws>
         public unsafe CEncoder()
         {
-            _encoder = null;
-
             // The native encoder is created with the shared static allocator, so g_Alloc must be
             // set before any CEncoder is constructed.
             _encoder = Module1.LzmaEnc_Create(g_Alloc);
@@ -93,8 +83,7 @@ namespace NCompress.NLzma
         /// <summary>
         /// Release the object resources. This is not reentrant
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]
-bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
             // The native encoder is released only on explicit disposal. There is no finalizer, so
             // an undisposed encoder is never destroyed.
@@ -186,7 +175,6 @@ class CInBuffer : IDisposable
   /// <summary>
   /// Creates (allocates) the buffer.
   /// </summary>
-  [return:MarshalAs(UnmanagedType.U1)]
   public unsafe Boolean Create(UInt32 bufferSize)
   {
     UInt32 kMinBlockSize = 1;
@@ -198,13 +186,13 @@ class CInBuffer : IDisposable
     if (_bufferBase != null && _bufferSize == bufferSize)
       return true;
     Free();
-    _bufferSize = (UInt32) bufferSize;
+    _bufferSize = bufferSize;
     _bufferBase = (byte *) Module1.MyAlloc(bufferSize);
     return _bufferBase != null;
   }
   public unsafe void Free()
   {
-      Module1.MyFree((void*) _bufferBase);
+      Module1.MyFree(_bufferBase);
     _bufferBase = null;
   }
 
@@ -222,10 +210,8 @@ class CInBuffer : IDisposable
   public void ReleaseStream()
   {
   }
-  [return:MarshalAs(UnmanagedType.U1)]
   public Boolean WasFinished(){ return _wasFinished; }
-  unsafe protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]
-  Boolean disposing)
+  unsafe protected virtual void Dispose(Boolean disposing)
   {
       if (disposing)
           Destroy();
@@ -265,7 +251,6 @@ partial class COutBuffer : IDisposable
   {
     Free();
   }
-  [return: MarshalAs(UnmanagedType.U1)]
   unsafe public Boolean Create(UInt32 bufferSize)
   {
     UInt32 kMinBlockSize = 1;
@@ -275,13 +260,13 @@ partial class COutBuffer : IDisposable
     if (_buffer != null && _bufferSize == bufferSize)
       return true;
     Free();
-    _bufferSize = (UInt32) bufferSize; 
+    _bufferSize = bufferSize;
     _buffer =  (byte *) Module1.MyAlloc(bufferSize);
     return (  _buffer != null );
   }
   unsafe public void Free()
   {
-      Module1.MyFree((void*) _buffer);
+      Module1.MyFree(_buffer);
     _buffer = null;
   }
   unsafe public void SetMemStream(byte *buffer)
@@ -335,8 +320,7 @@ partial class COutBuffer : IDisposable
       res += _bufferSize;
     return res;
    }
-  protected unsafe virtual void Dispose([MarshalAs(UnmanagedType.U1)]
-  Boolean disposing)
+  protected unsafe virtual void Dispose(Boolean disposing)
   {
       if (disposing)
           Destroy();
