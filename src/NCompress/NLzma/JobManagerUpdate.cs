@@ -940,15 +940,15 @@ namespace Xceed.Compression.Formats
             // The inner CompressedStream is made Transient so that closing it in Dispose does not
             // close the header-footer stream. That stream still has to be closed separately after
             // the footer step.
-            Stream result = new CompressedStream( stream, CompressionMethod.BZip2, m_compressionLevel );
-            ( (CompressedStream) result ).Transient = true;
+            CompressedStream result = new CompressedStream( stream, CompressionMethod.BZip2, m_compressionLevel );
+            result.Transient = true;
             return result;
         }
 
         protected override Stream WriteHeader( Stream stream )
         {
-            Stream result = new CompressedStream( stream, CompressionMethod.BZip2, m_compressionLevel );
-            ( (CompressedStream) result ).Transient = true;
+            CompressedStream result = new CompressedStream( stream, CompressionMethod.BZip2, m_compressionLevel );
+            result.Transient = true;
             return result;
         }
 

@@ -235,11 +235,11 @@ namespace Xceed.Compression.Formats
                 if( headerBytes[2] != 8 )
                     throw new NotSupportedException( "An attempt was made to use an unsupported compression method. Only Deflate is supported by the GZipCompressedStream." );
 
-                m_gzipHeader.IsTextFile = ( headerBytes[3] & 0x01 ) != 0;
-                m_gzipHeader.HasHeaderChecksum = ( headerBytes[3] & 0x02 ) != 0;
-                hasExtraHeader = ( headerBytes[3] & 0x04 ) != 0;
-                hasFilename = ( headerBytes[3] & 0x08 ) != 0;
-                hasComment = ( headerBytes[3] & 0x10 ) != 0;
+                m_gzipHeader.IsTextFile = ( headerBytes[3] & IsTextFileBit ) != 0;
+                m_gzipHeader.HasHeaderChecksum = ( headerBytes[3] & HasHeaderChecksumBit ) != 0;
+                hasExtraHeader = ( headerBytes[3] & HasExtraHeaderBit ) != 0;
+                hasFilename = ( headerBytes[3] & HasFilenameBit ) != 0;
+                hasComment = ( headerBytes[3] & HasCommentBit ) != 0;
 
                 uint unixTime = BitConverter.ToUInt32( headerBytes, 4 );
                 // The gzip time is seconds since 1970-01-01 UTC, and a Windows file time counts
@@ -386,15 +386,15 @@ namespace Xceed.Compression.Formats
                 headerBytes[3] = 0;
 
                 if( m_gzipHeader.IsTextFile )
-                    headerBytes[3] |= 0x01;
+                    headerBytes[3] |= IsTextFileBit;
 
                 if( m_gzipHeader.HasHeaderChecksum )
-                    headerBytes[3] |= 0x02;
+                    headerBytes[3] |= HasHeaderChecksumBit;
 
                 if( m_gzipHeader.ExtraHeader.Length > 0 )
                 {
                     hasExtraHeader = true;
-                    headerBytes[3] |= 0x04;
+                    headerBytes[3] |= HasExtraHeaderBit;
                 }
 
                 // An empty file name or comment sets no flag and writes no field. When read back,
@@ -402,13 +402,13 @@ namespace Xceed.Compression.Formats
                 if( m_gzipHeader.FileName.Length > 0 )
                 {
                     hasFilename = true;
-                    headerBytes[3] |= 0x08;
+                    headerBytes[3] |= HasFilenameBit;
                 }
 
                 if( m_gzipHeader.Comment.Length > 0 )
                 {
                     hasComment = true;
-                    headerBytes[3] |= 0x10;
+                    headerBytes[3] |= HasCommentBit;
                 }
 
                 DateTime localDateTime = m_gzipHeader.LastWriteDateTime;
@@ -528,9 +528,7 @@ namespace Xceed.Compression.Formats
                 }
 
                 uint footerChecksum = BitConverter.ToUInt32( footerBytes, 0 );
-                ChecksumStream checksumStream = m_checksumStream;
-
-                if( (int)footerChecksum != checksumStream.Checksum )
+                if( (int)footerChecksum != m_checksumStream.Checksum )
                     throw new IOException(
                         "The calculated checksum differs from the stored checksum." );
 
