@@ -24,17 +24,14 @@ namespace Xceed.Zip
             // GetBuffer without copying; a MemoryStream over a caller array cannot grow, so a
             // header past 65536 bytes makes the write fail.
             MemoryStream stream = new MemoryStream( buffer, 0, buffer.Length, true, true );
-            BinaryWriter newWriter = new BinaryWriter( stream, System.Text.Encoding.UTF8 );
-
-            return newWriter;
+            return new BinaryWriter( stream, System.Text.Encoding.UTF8 );
         }
 
         protected override void ResetObject( BinaryWriter writer )
         {
             // Only rewinding, not SetLength, keeps the fixed buffer; callers must use Position as
             // the valid length, since bytes beyond it are leftovers from earlier headers.
-            Stream stream = writer.BaseStream;
-            stream.Position = 0;
+            writer.BaseStream.Position = 0;
             // No need to cleanup the content, it's rewritten anyway
         }
     }
@@ -43,9 +40,7 @@ namespace Xceed.Zip
     {
         protected override ItemHeader.TransientData CreateObject()
         {
-            ItemHeader.TransientData newItem = new ItemHeader.TransientData();
-
-            return newItem;
+            return new ItemHeader.TransientData();
         }
     }
 
