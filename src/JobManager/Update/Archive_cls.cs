@@ -83,10 +83,10 @@ namespace JobManager.Update
             }
         }
 
-        public Archive_cls(ZipFile_cls zipFile_p, string root_DP_P)
+        public Archive_cls(ZipFile_cls zipFile_p, string root_DP_p)
         {
             zipFile = zipFile_p;
-            root_DP = root_DP_P;
+            root_DP = root_DP_p;
             // The bin folder paths are fallback places to read the version from when the old
             // folder gives none.
             binServer_DP = System.IO.Path.Combine(root_DP, "01-BinServer");
@@ -108,7 +108,7 @@ namespace JobManager.Update
         {
             // The folder is checked again here because it may have been moved or removed since
             // construction.
-            if ((oldFolder_DP != null && Directory.Exists(oldFolder_DP)))
+            if (oldFolder_DP != null && Directory.Exists(oldFolder_DP))
             {
                 try
                 {
@@ -152,8 +152,7 @@ namespace JobManager.Update
 
         public string GetArchiveFolder()
         {
-            string sVersion = "";
-            sVersion = GetVersionFromApplicationInfoCMD();
+            string sVersion = GetVersionFromApplicationInfoCMD();
             string sArchiveFolderDP = "Archiv";
             // Version "3.2" gives "Archiv_V3.2". An empty version gives just "Archiv".
             if (!sVersion.Equals("")) { sArchiveFolderDP = sArchiveFolderDP + "_V" + sVersion; }
@@ -246,7 +245,7 @@ namespace JobManager.Update
                             // The loop does not stop at the first match, so the last matching line
                             // wins. Everything after "=" is taken as it is, e.g. "set
                             // JobMgr_VerNumber=3.2" gives "3.2".
-                            version_res_p = s.Substring((sSearch.Length));
+                            version_res_p = s.Substring(sSearch.Length);
                         }
                     }
                 }
@@ -319,8 +318,7 @@ namespace JobManager.Update
                             try
                             {
                                 string sNewName = JF_ToolsFile.ParsePath_N(sFile) + "_" + JF_ToolsFile.ParsePath_E(sFile);
-                                string sLog = "";
-                                sLog = JF_ToolsString.StringFillToLengthR("Rename", 11, ".", ": ") + "locked File " + JF_ToolsFile.ParsePath_NE(sFile);
+                                string sLog = JF_ToolsString.StringFillToLengthR("Rename", 11, ".", ": ") + "locked File " + JF_ToolsFile.ParsePath_NE(sFile);
                                 Shared_cls.GetSharedObj().infoSys_obj.Print(ref sLog);
                                 sLog = JF_ToolsString.StringFillToLengthR("From", 11, ".", ": ") + sFile;
                                 Shared_cls.GetSharedObj().infoSys_obj.Print(ref sLog);
@@ -366,8 +364,7 @@ namespace JobManager.Update
                             }
                             catch (Exception exFile)
                             {
-                                string sLog = "";
-                                 sLog = JF_ToolsString.StringFillToLengthR("Error", 11, ".", ": ") + "archive File " + sFile;
+                                string sLog = JF_ToolsString.StringFillToLengthR("Error", 11, ".", ": ") + "archive File " + sFile;
                                 Shared_cls.GetSharedObj().infoSys_obj.Print(ref sLog);
                                 sLog = JF_ToolsString.StringFillToLengthR("From", 11, ".", ": ") + sFile;
                                 Shared_cls.GetSharedObj().infoSys_obj.Print(ref sLog);
@@ -381,8 +378,7 @@ namespace JobManager.Update
                     }
                     catch (Exception exFile)
                     {
-                        string sLog = "";
-                        sLog = JF_ToolsString.StringFillToLengthR("Error", 11, ".", ": ") + "archive File " + sFile;
+                        string sLog = JF_ToolsString.StringFillToLengthR("Error", 11, ".", ": ") + "archive File " + sFile;
                         Shared_cls.GetSharedObj().infoSys_obj.Print(ref sLog);
                         JF_ErrHandler_cls.Appl_ErrMsg_Enum errMsg = JF_ErrHandler_cls.Appl_ErrMsg_Enum.err0001_NotSpec;
                         Shared_cls.GetSharedObj().infoSys_obj.PrintEx(ref exFile, "", ref errMsg);
@@ -406,13 +402,13 @@ namespace JobManager.Update
             return bRes;
         }
 
-        private bool FileInUse( FileInfo File)
+        private bool FileInUse(FileInfo file_p)
         {
             try
             {
                 // Opening for read/write with FileShare.None fails while any other handle is open
                 // on the file. Any exception, whatever its cause, is reported as "in use".
-                var fs = new FileStream(File.FullName, FileMode.Open, FileAccess.ReadWrite, FileShare.None);
+                var fs = new FileStream(file_p.FullName, FileMode.Open, FileAccess.ReadWrite, FileShare.None);
                 // The stream is opened only to test for a lock and is closed at once.
                 fs.Close();
             }
